@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -41,7 +42,7 @@ namespace DorsaLor.TouchGuard.Tests
         public void PressAndDragMapYToValue()
         {
             DimSlider slider = new DimSlider();
-            slider.Size = new System.Drawing.Size(44, 212);
+            slider.Size = new Size(44, 212);
 
             Raise(slider, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 22, 106, 0));
             Assert.Equal(50, slider.Value);
