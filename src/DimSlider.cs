@@ -68,6 +68,19 @@ namespace DorsaLor.TouchGuard
             return new DimSliderAccessibleObject(this);
         }
 
+        protected override void OnGotFocus(EventArgs eventArgs)
+        {
+            base.OnGotFocus(eventArgs);
+            // Repaints so the focus rectangle drawn in OnPaint follows the focus.
+            Invalidate();
+        }
+
+        protected override void OnLostFocus(EventArgs eventArgs)
+        {
+            base.OnLostFocus(eventArgs);
+            Invalidate();
+        }
+
         protected override void OnKeyDown(KeyEventArgs eventArgs)
         {
             base.OnKeyDown(eventArgs);
@@ -111,6 +124,12 @@ namespace DorsaLor.TouchGuard
         protected override void OnMouseMove(MouseEventArgs eventArgs)
         {
             base.OnMouseMove(eventArgs);
+            // A move with the left button up means the press ended without reaching OnMouseUp,
+            // as when capture is lost mid-drag, so hovering alone never changes the value.
+            if ((eventArgs.Button & MouseButtons.Left) == 0)
+            {
+                _dragging = false;
+            }
             if (_dragging)
             {
                 SetValueFromY(eventArgs.Y);
