@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace DorsaLor.TouchGuard
@@ -50,7 +51,7 @@ namespace DorsaLor.TouchGuard
             // Capped at half the shorter side; an 80x30 button with radius 18 gets 15, giving
             // fully round ends.
             int effectiveRadius = Math.Min(_cornerRadius, Math.Min(Width, Height) / 2);
-            using (System.Drawing.Drawing2D.GraphicsPath path = RoundedRectangle.Create(
+            using (GraphicsPath path = RoundedRectangle.Create(
                 new Rectangle(0, 0, Width, Height),
                 effectiveRadius))
             {
