@@ -221,8 +221,7 @@ namespace DorsaLor.TouchGuard
             double fraction = (bottom - clampedY) / (double)(bottom - top);
             // Example: margin 12, height 212 gives top 12, bottom 200; y 106 yields fraction 0.5
             // and value 50.
-            int newValue = 20 + (int)Math.Round(fraction * 60d);
-            Value = newValue;
+            Value = 20 + (int)Math.Round(fraction * 60d);
         }
 
         private sealed class DimSliderAccessibleObject : ControlAccessibleObject
